@@ -479,7 +479,7 @@ namespace Alredor.Ssm.Sdk.Extension
         /// <param name="disposing">
         /// <c>true</c> to release both managed and unmanaged resources; <c>false</c> to release only unmanaged resources.
         /// </param>
-        protected virtual void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             // cascade to windows forms
             base.Dispose(disposing);
