@@ -16,7 +16,9 @@ namespace Alredor.Ssm.Sdk.Extension.Tests
     {
         private static CompositionContainer Compose()
         {
-            return new CompositionContainer(new AssemblyCatalog(typeof(TestPlugin).Assembly));
+            return new CompositionContainer(new AggregateCatalog(
+                new AssemblyCatalog(typeof(TestPlugin).Assembly),
+                new AssemblyCatalog(typeof(Host.HostDataService).Assembly)));
         }
 
         [Fact]
@@ -100,8 +102,8 @@ namespace Alredor.Ssm.Sdk.Extension.Tests
         {
             var container = Compose();
             var plugin = (TestPlugin)container.GetExportedValue<Plugin>();
-            Assert.IsType<TestDataService>(plugin.DataService);
-            Assert.IsType<TestMediaService>(plugin.MediaService);
+            Assert.IsType<Host.HostDataService>(plugin.DataService);
+            Assert.IsType<Host.HostMediaService>(plugin.MediaService);
             Assert.Same(container.GetExportedValue<ExtensionDataService>(), plugin.DataService);
         }
 

@@ -5,7 +5,6 @@ namespace Alredor.Ssm.Sdk.Extension.Tests
     using System.ComponentModel.Composition;
     using System.Windows.Forms;
 
-    using Alredor.Ssm.Common.Types;
     using Alredor.Ssm.Common.Types.Events;
     using Alredor.Ssm.Common.Types.Media;
     using Alredor.Ssm.Common.Types.Units;
@@ -63,39 +62,6 @@ namespace Alredor.Ssm.Sdk.Extension.Tests
             }
 
             this.Calls.Add(call);
-        }
-    }
-
-    /// <summary>
-    /// The host's part: the two services, for composition only.
-    /// </summary>
-    public class TestDataService : ExtensionDataService
-    {
-        public override List<SsmSite> GetSites() { return null; }
-        public override List<SsmCamera> GetCameras() { return null; }
-        public override List<SsmCamera> GetCamerasBySite(Guid siteId) { return null; }
-        public override List<SsmDevice> GetDevices() { return null; }
-        public override List<SsmCamera> GetCamerasByDevice(Guid deviceId) { return null; }
-        public override List<SsmAlarmIn> GetAlarmIns() { return null; }
-        public override List<SsmAlarmOut> GetAlarmOuts() { return null; }
-        public override List<SsmTransactionServer> GetTransactionServers() { return null; }
-        public override LANGUAGE_TYPE GetCurrentLanguage() { return LANGUAGE_TYPE.ENGLISH; }
-    }
-
-    public class TestMediaService : ExtensionMediaService
-    {
-        public override uint ShowVideo(IntPtr pRenderControl, Guid cameraID, bool isHighProfile) { return 0; }
-        public override uint ShowVideo(Guid cameraID, bool isHighProfile) { return 0; }
-        public override RES_CODE CloseVideo(uint mediaID) { return RES_CODE.FAILURE; }
-        public override RES_CODE PerformPtzAction(Guid cameraID, PTZ_COMMAND command, PTZ_ACTION action, int param) { return RES_CODE.FAILURE; }
-        public override RES_CODE RequestThumbnail(Guid cameraID, DateTime thumbnailTime) { return RES_CODE.FAILURE; }
-
-        public override RES_CODE GetThumbnailImage(out Guid cameraID, out DateTime thumbnailTime, out byte[] thumbnailImage)
-        {
-            cameraID = Guid.Empty;
-            thumbnailTime = DateTime.MinValue;
-            thumbnailImage = null;
-            return RES_CODE.FAILURE;
         }
     }
 }
