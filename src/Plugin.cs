@@ -330,33 +330,33 @@ namespace Alredor.Ssm.Sdk.Extension
         {
             add
             {
-                EventHandler<PluginCancelEventArgs> start;
+                EventHandler<PluginCancelEventArgs> snapshot;
                 // Lock-free add: combine with the snapshot, then publish it only if the field
                 // still holds that snapshot; otherwise retry with the newer value.
                 EventHandler<PluginCancelEventArgs> current = this.beforePluginStart;
                 do
                 {
-                    start = current;
-                    EventHandler<PluginCancelEventArgs> comb = (EventHandler<PluginCancelEventArgs>)Delegate.Combine(start, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.beforePluginStart, comb, start);
+                    snapshot = current;
+                    EventHandler<PluginCancelEventArgs> combined = (EventHandler<PluginCancelEventArgs>)Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.beforePluginStart, combined, snapshot);
 
                 }
-                while (current != start);
+                while (current != snapshot);
             }
             remove
             {
-                EventHandler<PluginCancelEventArgs> start;
+                EventHandler<PluginCancelEventArgs> snapshot;
                 // Same compare-and-swap loop as add, so a remove that races with another add or
                 // remove is not lost.
                 EventHandler<PluginCancelEventArgs> current = this.beforePluginStart;
                 do
                 {
-                    start = current;
-                    EventHandler<PluginCancelEventArgs> delegat = (EventHandler<PluginCancelEventArgs>)Delegate.Remove(start, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.beforePluginStart, delegat, start);
+                    snapshot = current;
+                    EventHandler<PluginCancelEventArgs> remaining = (EventHandler<PluginCancelEventArgs>)Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.beforePluginStart, remaining, snapshot);
 
                 }
-                while (current != start);
+                while (current != snapshot);
             }
         }
 
@@ -367,28 +367,28 @@ namespace Alredor.Ssm.Sdk.Extension
         {
             add
             {
-                EventHandler<PluginCancelEventArgs> finish;
+                EventHandler<PluginCancelEventArgs> snapshot;
                 EventHandler<PluginCancelEventArgs> current = this.beforePluginStop;
                 do
                 {
-                    finish = current;
+                    snapshot = current;
                     // Same retry loop as BeforePluginStart, applied to the stop event.
-                    EventHandler<PluginCancelEventArgs> comb = (EventHandler<PluginCancelEventArgs>)Delegate.Combine(finish, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.beforePluginStop, comb, finish);
+                    EventHandler<PluginCancelEventArgs> combined = (EventHandler<PluginCancelEventArgs>)Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.beforePluginStop, combined, snapshot);
                 }
-                while (current != finish);
+                while (current != snapshot);
             }
             remove
             {
-                EventHandler<PluginCancelEventArgs> finish;
+                EventHandler<PluginCancelEventArgs> snapshot;
                 EventHandler<PluginCancelEventArgs> current = this.beforePluginStop;
                 do
                 {
-                    finish = current;
-                    EventHandler<PluginCancelEventArgs> delegat = (EventHandler<PluginCancelEventArgs>)Delegate.Remove(finish, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.beforePluginStop, delegat, finish);
+                    snapshot = current;
+                    EventHandler<PluginCancelEventArgs> remaining = (EventHandler<PluginCancelEventArgs>)Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.beforePluginStop, remaining, snapshot);
                 }
-                while (current != finish);
+                while (current != snapshot);
             }
         }
 
@@ -399,29 +399,29 @@ namespace Alredor.Ssm.Sdk.Extension
         {
             add
             {
-                EventHandler<PluginEventArgs> finish;
+                EventHandler<PluginEventArgs> snapshot;
                 EventHandler<PluginEventArgs> current = this.pluginStarted;
                 do
                 {
-                    finish = current;
+                    snapshot = current;
                     // Same retry loop as BeforePluginStart, applied to the started event.
-                    EventHandler<PluginEventArgs> comb = (EventHandler<PluginEventArgs>)Delegate.Combine(finish, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.pluginStarted, comb, finish);
+                    EventHandler<PluginEventArgs> combined = (EventHandler<PluginEventArgs>)Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.pluginStarted, combined, snapshot);
 
                 }
-                while (current != finish);
+                while (current != snapshot);
             }
             remove
             {
-                EventHandler<PluginEventArgs> finish;
+                EventHandler<PluginEventArgs> snapshot;
                 EventHandler<PluginEventArgs> current = this.pluginStarted;
                 do
                 {
-                    finish = current;
-                    EventHandler<PluginEventArgs> delegat = (EventHandler<PluginEventArgs>)Delegate.Remove(finish, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.pluginStarted, delegat, finish);
+                    snapshot = current;
+                    EventHandler<PluginEventArgs> remaining = (EventHandler<PluginEventArgs>)Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.pluginStarted, remaining, snapshot);
                 }
-                while (current != finish);
+                while (current != snapshot);
             }
         }
 
@@ -432,29 +432,29 @@ namespace Alredor.Ssm.Sdk.Extension
         {
             add
             {
-                EventHandler<PluginEventArgs> finish;
+                EventHandler<PluginEventArgs> snapshot;
                 EventHandler<PluginEventArgs> current = this.pluginStopped;
                 do
                 {
-                    finish = current;
+                    snapshot = current;
                     // Same retry loop as BeforePluginStart, applied to the stopped event.
-                    EventHandler<PluginEventArgs> comb = (EventHandler<PluginEventArgs>)Delegate.Combine(finish, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.pluginStopped, comb, finish);
+                    EventHandler<PluginEventArgs> combined = (EventHandler<PluginEventArgs>)Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.pluginStopped, combined, snapshot);
 
                 }
-                while (current != finish);
+                while (current != snapshot);
             }
             remove
             {
-                EventHandler<PluginEventArgs> finish;
+                EventHandler<PluginEventArgs> snapshot;
                 EventHandler<PluginEventArgs> current = this.pluginStopped;
                 do
                 {
-                    finish = current;
-                    EventHandler<PluginEventArgs> delegat = (EventHandler<PluginEventArgs>)Delegate.Remove(finish, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.pluginStopped, delegat, finish);
+                    snapshot = current;
+                    EventHandler<PluginEventArgs> remaining = (EventHandler<PluginEventArgs>)Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.pluginStopped, remaining, snapshot);
                 }
-                while (current != finish);
+                while (current != snapshot);
             }
         }
 
