@@ -224,8 +224,6 @@ namespace Alredor.Ssm.Sdk.Extension
             {
                 args.Effect |= DragDropEffects.Copy;
             }
-
-            args.Effect = args.Effect;
         }
 
         /// <summary>
@@ -483,9 +481,6 @@ namespace Alredor.Ssm.Sdk.Extension
         {
             // cascade to windows forms
             base.Dispose(disposing);
-
-            // Reads the disposed state into a local that nothing uses.
-            var handled = this.IsDisposed;
         }
 
         #endregion
